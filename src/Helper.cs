@@ -1,0 +1,28 @@
+namespace Vellebex.Maze
+{
+	using System;
+	
+	public static class Helper
+	{
+		/// <summary>
+		/// Busy-waits, keeping the CPU and the calling thread busy; accepts only 1 to 1000 ms. One
+		/// millisecond is 10000 ticks, so 500 ms waits 5,000,000 ticks.
+		/// </summary>
+		public static void Wait(int milisecond)
+		{
+			if(milisecond <= 0 || milisecond > 1000)
+			{
+				throw new ArgumentOutOfRangeException();
+			}
+			DateTime now = DateTime.Now;
+			long elapsedTicks;
+			do
+			{
+				elapsedTicks = DateTime.Now.Ticks - now.Ticks;
+			}
+			while (elapsedTicks < 10000L*milisecond); 
+		}
+
+		public static int WaitMilliSecond { get; set; }
+	}
+}
