@@ -509,7 +509,7 @@ namespace Vellebex.Maze
                         // image 5, so any weight maps to one of five images. A Color or Shape not
                         // listed keeps the image already held in that colour's field.
                         if (item.Color == ColorOptions.Blue) {
-                            if (item.Shape == ShapeOptions.Square) {
+                            if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
                                     _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_b1.png");
                                 } else if (item.Weight == 2) {
@@ -559,7 +559,7 @@ namespace Vellebex.Maze
                                 }
                             }
                         } else if (item.Color == ColorOptions.Gray) {
-                            if (item.Shape == ShapeOptions.Square) {
+                            if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
                                     _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_c1.png");
                                 } else if (item.Weight == 2) {
@@ -609,7 +609,7 @@ namespace Vellebex.Maze
                                 }
                             }
                         } else if (item.Color == ColorOptions.Green) {
-                            if (item.Shape == ShapeOptions.Square) {
+                            if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
                                     _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_e1.png");
                                 } else if (item.Weight == 2) {
@@ -659,7 +659,7 @@ namespace Vellebex.Maze
                                 }
                             }
                         } else if (item.Color == ColorOptions.Red) {
-                            if (item.Shape == ShapeOptions.Square) {
+                            if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
                                     _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_a1.png");
                                 } else if (item.Weight == 2) {
@@ -709,7 +709,7 @@ namespace Vellebex.Maze
                                 }
                             }
                         } else if (item.Color == ColorOptions.Yellow) {
-                            if (item.Shape == ShapeOptions.Square) {
+                            if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
                                     _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_d1.png");
                                 } else if (item.Weight == 2) {
