@@ -14,7 +14,7 @@ namespace Vellebex.Maze
     //
     public UserDefined1()
     {
-      Map = new MapControl(@"Resource\Map\BASE_MAP.xml");
+      Map = new MapControl(@"Resource/Map/BASE_MAP.xml");
       Map.Layer = 1;
 
       Initialize();
@@ -51,7 +51,7 @@ namespace Vellebex.Maze
 
       // The log lives beside the executable, under Resource\LogicOutput, and holds every command
       // shown so far, newest first.
-      string file_path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Resource\LogicOutput\output_logic.txt";
+      string file_path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"/Resource/LogicOutput/output_logic.txt";
       if (System.IO.File.Exists(file_path))
       {
         System.IO.File.Delete(file_path);
@@ -2451,9 +2451,9 @@ namespace Vellebex.Maze
     private void ReadCSV()
     {
       // CSVファイルオープン
-      if (System.IO.File.Exists(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Resource\Data\data.csv"))
+      if (System.IO.File.Exists(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"/Resource/Data/data.csv"))
       {
-        using (System.IO.FileStream fileStream = System.IO.File.OpenRead(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Resource\Data\data.csv"))
+        using (System.IO.FileStream fileStream = System.IO.File.OpenRead(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"/Resource/Data/data.csv"))
         {
           using (System.IO.StreamReader reader = new System.IO.StreamReader(fileStream))
           {
@@ -2706,15 +2706,15 @@ namespace Vellebex.Maze
     private void WriteCSV()
     {
       // 消す
-      if (System.IO.File.Exists(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Resource\Data\data.csv"))
+      if (System.IO.File.Exists(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"/Resource/Data/data.csv"))
       {
         // The delete is needed because OpenWrite does not truncate, so a shorter output would
         // otherwise leave old bytes at the end.
-        System.IO.File.Delete(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Resource\Data\data.csv");
+        System.IO.File.Delete(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"/Resource/Data/data.csv");
       }
 
       // CSVファイル出力
-      using (System.IO.FileStream fileStream = System.IO.File.OpenWrite(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\Resource\Data\data.csv"))
+      using (System.IO.FileStream fileStream = System.IO.File.OpenWrite(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"/Resource/Data/data.csv"))
       {
         using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fileStream))
         {

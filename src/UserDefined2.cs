@@ -26,7 +26,7 @@ namespace Vellebex.Maze
 
         public UserDefined2()
         {
-            Map = new MapControl(@"Resource\Map\SAMPLE2.xml");
+            Map = new MapControl(@"Resource/Map/SAMPLE2.xml");
             // The layer value is stored in every Record the piece handlers add.
             Map.Layer = 2;
             Initialize();

@@ -106,9 +106,9 @@ namespace Vellebex.Maze
             // Game type 0 uses one background and per-colour pieces. Any other value uses the
             // alternative background and the shared piece picture.
             if (GameType == 0) {
-                _Image_BackPanel = Image.FromFile("Resource\\Image\\canvas_new2.png");
+                _Image_BackPanel = Image.FromFile("Resource/Image/canvas_new2.png");
             } else {
-                _Image_BackPanel = Image.FromFile("Resource\\Image\\canvas_new3.png");
+                _Image_BackPanel = Image.FromFile("Resource/Image/canvas_new3.png");
             }
             this.BackColor = Color.White;
 
@@ -120,17 +120,17 @@ namespace Vellebex.Maze
 
 
             if (GameType == 0) {
-                _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_b1.png");
-                _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_c1.png");
-                _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_e1.png");
-                _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_a1.png");
-                _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_d1.png");
+                _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_b1.png");
+                _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_c1.png");
+                _ColorPiece_Green = Image.FromFile("Resource/Image/dice_e1.png");
+                _ColorPiece_Red = Image.FromFile("Resource/Image/dice_a1.png");
+                _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_d1.png");
             } else {
-                _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_all1.png");
-                _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_all1.png");
-                _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_all1.png");
-                _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_all1.png");
-                _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_all1.png");
+                _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_all1.png");
+                _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_all1.png");
+                _ColorPiece_Green = Image.FromFile("Resource/Image/dice_all1.png");
+                _ColorPiece_Red = Image.FromFile("Resource/Image/dice_all1.png");
+                _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_all1.png");
             }
         }
 
@@ -197,7 +197,7 @@ namespace Vellebex.Maze
                 // XXXX_*.gif into one looping animation with 25/100 s per frame, and deletes the
                 // frames so the next game starts with none. gifsicle takes the wildcard in name
                 // order, which is step order thanks to the D8 numbering in Draw.
-                cmd_info.Arguments = "/C cd .\\Resource\\Anim\\ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
+                cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
 
@@ -218,7 +218,7 @@ namespace Vellebex.Maze
                 System.Diagnostics.ProcessStartInfo cmd_info = new System.Diagnostics.ProcessStartInfo();
                 cmd_info.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 cmd_info.FileName = "cmd.exe";
-                cmd_info.Arguments = "/C cd .\\Resource\\Anim\\ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
+                cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
             }
@@ -240,7 +240,7 @@ namespace Vellebex.Maze
                 System.Diagnostics.ProcessStartInfo cmd_info = new System.Diagnostics.ProcessStartInfo();
                 cmd_info.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 cmd_info.FileName = "cmd.exe";
-                cmd_info.Arguments = "/C cd .\\Resource\\Anim\\ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
+                cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
             }
@@ -262,7 +262,7 @@ namespace Vellebex.Maze
                 System.Diagnostics.ProcessStartInfo cmd_info = new System.Diagnostics.ProcessStartInfo();
                 cmd_info.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 cmd_info.FileName = "cmd.exe";
-                cmd_info.Arguments = "/C cd .\\Resource\\Anim\\ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
+                cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
             }else {
@@ -307,21 +307,21 @@ namespace Vellebex.Maze
 
                     //NG
                     foreach (var tile in _Map.Source.Where(m => m.Enabled == false)) {
-                        Image spriteImage = Image.FromFile("Resource\\Image\\NoEntry.png");
+                        Image spriteImage = Image.FromFile("Resource/Image/NoEntry.png");
                         graphics.DrawImage(spriteImage, (int)(tile.X * 34.7 + 29.3), ((tile.Y - 1) * 36) + 62, 25F, 25F);
 
                     }
 
                     //木
                     foreach (var tile in _Map.Source.Where(m => m.Enabled == true && m.Data1 > 0)) {
-                        Image spriteImage = Image.FromFile("Resource\\Image\\pixta_27299570_S.png");
+                        Image spriteImage = Image.FromFile("Resource/Image/pixta_27299570_S.png");
                         graphics.DrawImage(spriteImage, (int)
                             (tile.X * 34.7 + 26), (tile.Y - 1) * 36 + 59, 32F, 32F);
                     }
 
                     //水
                     foreach (var tile in _Map.Source.Where(m => m.Enabled == true && m.Puddle > 0)) {
-                        Image spriteImage = Image.FromFile("Resource\\Image\\puddle.png");
+                        Image spriteImage = Image.FromFile("Resource/Image/puddle.png");
                         graphics.DrawImage(spriteImage, (int)
                             (tile.X * 34.7 + 26), (tile.Y - 1) * 36 + 59, 32F, 32F);
                     }
@@ -343,35 +343,35 @@ namespace Vellebex.Maze
                                 // apart. A piece with Trace false leaves no dot.
                                 if (record.Character.Color == ColorOptions.Blue && record.Character.Trace == true) {
 
-                                    Image spriteImage_path = Image.FromFile("Resource\\Image\\dot_b.png");
+                                    Image spriteImage_path = Image.FromFile("Resource/Image/dot_b.png");
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 25), (int)((record.Character.Y - 1) * 35.8 + 60));
 
                                 } else if (record.Character.Color == ColorOptions.Gray && record.Character.Trace == true) {
 
-                                    Image spriteImage_path = Image.FromFile("Resource\\Image\\dot_c.png");
+                                    Image spriteImage_path = Image.FromFile("Resource/Image/dot_c.png");
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 25), (int)((record.Character.Y - 1) * 35.8 + 82));
 
                                 } else if (record.Character.Color == ColorOptions.Green && record.Character.Trace == true) {
 
-                                    Image spriteImage_path = Image.FromFile("Resource\\Image\\dot_e.png");
+                                    Image spriteImage_path = Image.FromFile("Resource/Image/dot_e.png");
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 36), (int)((record.Character.Y - 1) * 35.8 + 71));
 
                                 } else if (record.Character.Color == ColorOptions.Red && record.Character.Trace == true) {
 
-                                    Image spriteImage_path = Image.FromFile("Resource\\Image\\dot_a.png");
+                                    Image spriteImage_path = Image.FromFile("Resource/Image/dot_a.png");
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 48), (int)((record.Character.Y - 1) * 35.8 + 60));
 
                                 } else if (record.Character.Color == ColorOptions.Yellow && record.Character.Trace == true) {
 
-                                    Image spriteImage_path = Image.FromFile("Resource\\Image\\dot_d.png");
+                                    Image spriteImage_path = Image.FromFile("Resource/Image/dot_d.png");
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 48), (int)((record.Character.Y - 1) * 35.8 + 82));
@@ -511,251 +511,251 @@ namespace Vellebex.Maze
                         if (item.Color == ColorOptions.Blue) {
                             if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_b1.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_b1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_b2.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_b2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_b3.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_b3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_b4.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_b4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_b5.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_b5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Ball) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\ball_b1.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/ball_b1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\ball_b2.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/ball_b2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\ball_b3.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/ball_b3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\ball_b4.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/ball_b4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\ball_b5.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/ball_b5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Character) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\cara_b1.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/cara_b1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\cara_b2.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/cara_b2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\cara_b3.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/cara_b3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\cara_b4.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/cara_b4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\cara_b5.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/cara_b5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Beverage) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\beverage_b1.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/beverage_b1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\beverage_b2.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/beverage_b2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\beverage_b3.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/beverage_b3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\beverage_b4.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/beverage_b4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Blue = Image.FromFile("Resource\\Image\\beverage_b5.png");
+                                    _ColorPiece_Blue = Image.FromFile("Resource/Image/beverage_b5.png");
                                 }
                             }
                         } else if (item.Color == ColorOptions.Gray) {
                             if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_c1.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_c1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_c2.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_c2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_c3.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_c3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_c4.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_c4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_c5.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_c5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Ball) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\ball_c1.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/ball_c1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\ball_c2.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/ball_c2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\ball_c3.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/ball_c3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\ball_c4.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/ball_c4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\ball_c5.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/ball_c5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Character) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\cara_c1.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/cara_c1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\cara_c2.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/cara_c2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\cara_c3.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/cara_c3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\cara_c4.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/cara_c4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\cara_c5.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/cara_c5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Beverage) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\beverage_c1.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/beverage_c1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\beverage_c2.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/beverage_c2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\beverage_c3.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/beverage_c3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\beverage_c4.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/beverage_c4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Gray = Image.FromFile("Resource\\Image\\beverage_c5.png");
+                                    _ColorPiece_Gray = Image.FromFile("Resource/Image/beverage_c5.png");
                                 }
                             }
                         } else if (item.Color == ColorOptions.Green) {
                             if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_e1.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/dice_e1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_e2.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/dice_e2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_e3.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/dice_e3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_e4.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/dice_e4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_e5.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/dice_e5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Ball) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\ball_e1.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/ball_e1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\ball_e2.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/ball_e2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\ball_e3.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/ball_e3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\ball_e4.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/ball_e4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\ball_e5.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/ball_e5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Character) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\cara_e1.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/cara_e1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\cara_e2.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/cara_e2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\cara_e3.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/cara_e3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\cara_e4.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/cara_e4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\cara_e5.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/cara_e5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Beverage) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\beverage_e1.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/beverage_e1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\beverage_e2.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/beverage_e2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\beverage_e3.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/beverage_e3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\beverage_e4.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/beverage_e4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Green = Image.FromFile("Resource\\Image\\beverage_e5.png");
+                                    _ColorPiece_Green = Image.FromFile("Resource/Image/beverage_e5.png");
                                 }
                             }
                         } else if (item.Color == ColorOptions.Red) {
                             if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_a1.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/dice_a1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_a2.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/dice_a2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_a3.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/dice_a3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_a4.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/dice_a4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_a5.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/dice_a5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Ball) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\ball_a1.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/ball_a1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\ball_a2.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/ball_a2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\ball_a3.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/ball_a3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\ball_a4.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/ball_a4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\ball_a5.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/ball_a5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Character) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\cara_a1.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/cara_a1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\cara_a2.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/cara_a2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\cara_a3.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/cara_a3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\cara_a4.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/cara_a4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\cara_a5.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/cara_a5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Beverage) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\beverage_a1.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/beverage_a1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\beverage_a2.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/beverage_a2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\beverage_a3.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/beverage_a3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\beverage_a4.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/beverage_a4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Red = Image.FromFile("Resource\\Image\\beverage_a5.png");
+                                    _ColorPiece_Red = Image.FromFile("Resource/Image/beverage_a5.png");
                                 }
                             }
                         } else if (item.Color == ColorOptions.Yellow) {
                             if (item.Shape == ShapeOptions.Dice) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_d1.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_d1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_d2.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_d2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_d3.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_d3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_d4.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_d4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_d5.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_d5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Ball) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\ball_d1.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/ball_d1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\ball_d2.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/ball_d2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\ball_d3.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/ball_d3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\ball_d4.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/ball_d4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\ball_d5.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/ball_d5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Character) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\cara_d1.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/cara_d1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\cara_d2.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/cara_d2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\cara_d3.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/cara_d3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\cara_d4.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/cara_d4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\cara_d5.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/cara_d5.png");
                                 }
                             } else if (item.Shape == ShapeOptions.Beverage) {
                                 if (item.Weight <= 1) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\beverage_d1.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/beverage_d1.png");
                                 } else if (item.Weight == 2) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\beverage_d2.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/beverage_d2.png");
                                 } else if (item.Weight == 3) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\beverage_d3.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/beverage_d3.png");
                                 } else if (item.Weight == 4) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\beverage_d4.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/beverage_d4.png");
                                 } else if (item.Weight >= 5) {
-                                    _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\beverage_d5.png");
+                                    _ColorPiece_Yellow = Image.FromFile("Resource/Image/beverage_d5.png");
                                 }
                             }
                         }
@@ -763,11 +763,11 @@ namespace Vellebex.Maze
                         // Game type 1 replaces every colour's image with the one shared picture
                         // after the per-piece choice, so shape and weight don't show in that mode.
                         if (_GameType == 1) {
-                            _ColorPiece_Blue = Image.FromFile("Resource\\Image\\dice_all1.png");
-                            _ColorPiece_Gray = Image.FromFile("Resource\\Image\\dice_all1.png");
-                            _ColorPiece_Green = Image.FromFile("Resource\\Image\\dice_all1.png");
-                            _ColorPiece_Red = Image.FromFile("Resource\\Image\\dice_all1.png");
-                            _ColorPiece_Yellow = Image.FromFile("Resource\\Image\\dice_all1.png");
+                            _ColorPiece_Blue = Image.FromFile("Resource/Image/dice_all1.png");
+                            _ColorPiece_Gray = Image.FromFile("Resource/Image/dice_all1.png");
+                            _ColorPiece_Green = Image.FromFile("Resource/Image/dice_all1.png");
+                            _ColorPiece_Red = Image.FromFile("Resource/Image/dice_all1.png");
+                            _ColorPiece_Yellow = Image.FromFile("Resource/Image/dice_all1.png");
                         }
 
                         // Stacks of 1–5 have their own layouts. A stack taller than 5 draws
@@ -1161,7 +1161,7 @@ namespace Vellebex.Maze
             // name order matches step order for the gifsicle wildcard. This path is built from the
             // executable's folder, while the joining command uses the working directory.
             bitmap.Save(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) +
-                      "\\Resource\\"+"Anim\\" + "XXXX_" + gif_ani_number.ToString("D8") + ".gif", System.Drawing.Imaging.ImageFormat.Gif);
+                      "/Resource/"+"Anim/" + "XXXX_" + gif_ani_number.ToString("D8") + ".gif", System.Drawing.Imaging.ImageFormat.Gif);
 					  
             bitmap_graphics.Dispose();
             bitmap.Dispose();
