@@ -33,9 +33,9 @@ namespace Vellebex.Maze
             // 途中でメッセンジャーメソッドを実装している場合はメッセンジャーメソッド共有メモリにレコードを追加した後にフォームをロードしたいため、少しウェイトを入れる。
             Helper.Wait(250);
 
-            // RunWorkerCompleted is not subscribed, so the completed handler below never runs and
-            // errors from Execute are not shown.
+            // The completed handler below shows errors from Execute.
             _BackgroundWorker.DoWork += new DoWorkEventHandler(this.BackgroundWorker_DoWork);
+            _BackgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackgroundWorker_RunWorkerCompleted);
             _BackgroundWorker.RunWorkerAsync();
         }
 

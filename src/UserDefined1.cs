@@ -42,6 +42,12 @@ namespace Vellebex.Maze
     //
     private void ShowCommands(string show_text, string show_command)
     {
+      // The command window is changed only on its own thread.
+      if (listb.InvokeRequired)
+      {
+        listb.Invoke(new System.Action<string, string>(ShowCommands), show_text, show_command);
+        return;
+      }
       // Each entry is put in front of the existing text, so the newest command sits at the top of
       // the window and of the log file.
       listb.Text = "※" + show_text + System.Environment.NewLine +

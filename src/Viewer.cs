@@ -166,11 +166,21 @@ namespace Vellebex.Maze
 
         private void Map_Changed(object sender, PropertyChangedByMapElementEventArgs e)
         {
+            // A change made on the logic's thread is redrawn on the window's own thread.
+            if (this.InvokeRequired) {
+                this.Invoke(new EventHandler<PropertyChangedByMapElementEventArgs>(Map_Changed), sender, e);
+                return;
+            }
             Draw();
         }
 
         private void Character_Changed(object sender, PropertyChangedByCharacterElementEventArgs e)
         {
+            if (this.InvokeRequired) {
+                this.Invoke(new EventHandler<PropertyChangedByCharacterElementEventArgs>(Character_Changed), sender, e);
+                return;
+            }
+
             // The four end events play a short tune, wait on a modal message, then start building
             // the GIF without redrawing. Any other property change redraws the board.
             if (e.PropertyName.Equals("OutOfBounds")) {
@@ -1139,9 +1149,8 @@ namespace Vellebex.Maze
                 } //end using
             } //end lock
 
-            // Invalidate only queues a repaint of the finished _Image. The capture below follows
-            // it in the same call.
-            this.Invalidate();
+            // Refresh repaints the finished _Image at once, so the capture below shows this step.
+            this.Refresh();
 
             /************************************************
              * GIFアニメ用処理
