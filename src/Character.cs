@@ -226,8 +226,9 @@ namespace Vellebex.Maze
 		}
 		
 		/// <summary>
-		/// Adds a cell value to the character member named by destiny. Returns 0 on success, 1 when
-		/// no enabled cell is under the character, or the value itself when destiny is "index".
+		/// Adds the cell value named by content to the character member named by destiny. Returns 0
+		/// on success, 1 when no enabled cell is under the character, or the value itself when
+		/// destiny is "index".
 		/// </summary>
 		public int Get(string destiny,string content)
 		{
@@ -244,15 +245,15 @@ namespace Vellebex.Maze
 					{
 						data = 1;
 					}
-					else if(destiny.Equals("Data1"))
+					else if(content.Equals("Data1"))
 					{
 						data =  mapElement.Data1;
 					}
-					else if(destiny.Equals("Data2"))
+					else if(content.Equals("Data2"))
 					{	
 						data = mapElement.Data2;
 					}
-					else if(destiny.Equals("Puddle"))
+					else if(content.Equals("Puddle"))
 					{
 						// Puddle is negated, so adding it to a pocket subtracts the puddle cost.
 						data = -mapElement.Puddle;

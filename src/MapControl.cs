@@ -37,6 +37,7 @@ namespace Vellebex.Maze
 				if(value != this._FileName)
 				{
 					this._FileName = value;
+					this._MapXMLLoader.FileName = value;
 					this.RaisePropertyChanged("FileName");
 
 					// Changing the file reloads every cell, replacing all cell state and
