@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -27,6 +28,12 @@ namespace Vellebex.Maze.Tests
         {
             var last = Recorder.ItemsByFootPrint(1).Last(r => r.Character.Name == name).Character;
             return new Point(last.X, last.Y);
+        }
+
+        /// <summary>The board's drawing buffer, which its window paints.</summary>
+        private static Bitmap Picture(Viewer board)
+        {
+            return (Bitmap)typeof(Viewer).GetField("_Image", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
         }
 
         [Fact]
@@ -60,7 +67,7 @@ namespace Vellebex.Maze.Tests
                 Assert.Equal(new Point(0, 3), LastPlace("Piece_999"));
 
                 // The practice canvas, then the practice piece drawn on (0, 3) with the shared picture.
-                var image = (Bitmap)typeof(Viewer).GetField("_Image", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
+                var image = Picture(board);
                 Assert.Equal(Color.FromArgb(0xe0, 0xf0, 0xf4), WindowThread.Invoke(() => image.GetPixel(5, 5)));
                 Assert.Equal(Color.FromArgb(0xa0, 0x40, 0xc0), WindowThread.Invoke(() => { board.Draw(); return image.GetPixel(41, 147); }));
 
@@ -70,6 +77,23 @@ namespace Vellebex.Maze.Tests
                 Assert.Equal(0, slots[4].Pocket1);
                 Assert.Equal(0, slots[999].Pocket1);
             }
+        }
+
+        [Fact]
+        public void ACellChangedOnAnotherThreadRedrawsTheBoard()
+        {
+            var map = new MapControl("Resource/Map/BASE_MAP.xml");
+            var board = WindowThread.Invoke(() =>
+            {
+                var viewer = new Viewer(map, new List<Character>(), 0, "ENJOY.gif");
+                viewer.Show();
+                return viewer;
+            });
+            map.Find(c => c.X == 1 && c.Y == 1).Single().Data1 = 3;
+
+            // A cell holding items shows a tree.
+            var image = Picture(board);
+            Assert.Equal(Color.FromArgb(0x20, 0x60, 0x20), WindowThread.Invoke(() => image.GetPixel(76, 75)));
         }
 
         [Theory]
