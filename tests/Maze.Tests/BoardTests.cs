@@ -12,7 +12,7 @@ namespace Vellebex.Maze.Tests
     /// <summary>Jobs 1, 6 and 8: the board and command windows that UserDefined1 opens.</summary>
     public class BoardTests : IDisposable
     {
-        private const string CommandWindow = "ピタゴラロジック「コマンド」";
+        internal const string CommandWindow = "ピタゴラロジック「コマンド」";
 
         public BoardTests()
         {

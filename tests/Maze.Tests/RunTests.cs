@@ -72,7 +72,7 @@ namespace Vellebex.Maze.Tests
                 Assert.Equal(Color.FromArgb(144, 144, 144), last.GetPixel(96, 157));
             }
 
-            var commands = WindowThread.Invoke(() => WindowThread.OpenForms().Single(f => f.Text == "ピタゴラロジック「コマンド」").Controls[0].Text);
+            var commands = WindowThread.Invoke(() => WindowThread.OpenForms().Single(f => f.Text == BoardTests.CommandWindow).Controls[0].Text);
             Assert.Equal(commands + NewLine, Log());
             Assert.Equal(131, Regex.Matches(commands, "※").Count);
             Assert.StartsWith("※ＳＥＴします。" + NewLine + "SET Piece5.X = 12" + NewLine, commands);
