@@ -42,8 +42,8 @@ namespace Vellebex.Maze
     //
     private void ShowCommands(string show_text, string show_command)
     {
-      // The command window is changed only on its own thread.
-      if (listb.InvokeRequired)
+      // The command window is changed only on its own thread while it is open.
+      if (listb.InvokeRequired && listb.IsHandleCreated)
       {
         listb.Invoke(new System.Action<string, string>(ShowCommands), show_text, show_command);
         return;

@@ -166,8 +166,8 @@ namespace Vellebex.Maze
 
         private void Map_Changed(object sender, PropertyChangedByMapElementEventArgs e)
         {
-            // A change made on the logic's thread is redrawn on the window's own thread.
-            if (this.InvokeRequired) {
+            // A change made on the logic's thread is redrawn on the window's own thread while it is open.
+            if (this.InvokeRequired && this.IsHandleCreated) {
                 this.Invoke(new EventHandler<PropertyChangedByMapElementEventArgs>(Map_Changed), sender, e);
                 return;
             }
@@ -176,7 +176,7 @@ namespace Vellebex.Maze
 
         private void Character_Changed(object sender, PropertyChangedByCharacterElementEventArgs e)
         {
-            if (this.InvokeRequired) {
+            if (this.InvokeRequired && this.IsHandleCreated) {
                 this.Invoke(new EventHandler<PropertyChangedByCharacterElementEventArgs>(Character_Changed), sender, e);
                 return;
             }

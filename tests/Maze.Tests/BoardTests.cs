@@ -99,13 +99,14 @@ namespace Vellebex.Maze.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void ClosingOneWindowClosesTheOther(bool closeTheBoard)
+        public void ClosingOneWindowDuringTheRunClosesTheOtherAndTheRunGoesOn(bool closeTheBoard)
         {
-            WindowThread.Invoke(() => new UserDefined1());
+            WindowThread.Invoke(() => new StartForm().Show());
             var forms = WindowThread.OpenForms();
             var first = closeTheBoard ? forms.OfType<Viewer>().Single() : forms.Single(f => f.Text == CommandWindow);
             WindowThread.Invoke(() => first.Close());
             Assert.DoesNotContain(WindowThread.OpenForms(), f => f is Viewer || f.Text == CommandWindow);
+            Assert.Equal("ロジックが終了しました。", RunTests.Ending(WindowThread.WaitForMessageBox()));
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace Vellebex.Maze.Tests
         /// Answers the ending's message box and returns its text, once the frames saved so far are
         /// joined into ENJOY.gif and deleted.
         /// </summary>
-        private static string Ending(Form box)
+        internal static string Ending(Form box)
         {
             var frames = Frames().Length;
             var text = WindowThread.Answer(box);
