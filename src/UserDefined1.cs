@@ -2075,7 +2075,7 @@ namespace Vellebex.Maze
     {
       // Reached from the FormClosed handler of either window, so closing one window closes the
       // other too.
-      if (_Viewer != null)
+      if (form_commands != null)
       {
         form_commands.Close();
       }
@@ -2282,6 +2282,9 @@ namespace Vellebex.Maze
     // フォームがクローズされた時
     void form_commands_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
     {
+      // Both handlers go first, so the windows that Close closes don't call it again.
+      form_commands.FormClosed -= new System.Windows.Forms.FormClosedEventHandler(form_commands_FormClosed);
+      _Viewer.FormClosed -= new System.Windows.Forms.FormClosedEventHandler(form_commands_FormClosed);
       Close();
     }
 

@@ -117,6 +117,7 @@ namespace Vellebex.Maze
             // Draws the empty board into the buffer so the window shows it before the first change
             // event. The 471 px height leaves the bottom strip white.
             g.DrawImage(_Image_BackPanel, 0, 0, 500, 471);
+            g.Dispose();
 
 
             if (GameType == 0) {
@@ -210,6 +211,7 @@ namespace Vellebex.Maze
                 cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
+                cmd.Dispose();
 
             } else if (e.PropertyName.Equals("EndProgramSuccess")) {
 
@@ -231,6 +233,7 @@ namespace Vellebex.Maze
                 cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
+                cmd.Dispose();
             }
             else if (e.PropertyName.Equals("EndProgramSuccessNoRule"))
             {
@@ -253,6 +256,7 @@ namespace Vellebex.Maze
                 cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
+                cmd.Dispose();
             }
             else if (e.PropertyName.Equals("EndProgramNotSuccess"))
             {
@@ -275,6 +279,7 @@ namespace Vellebex.Maze
                 cmd_info.Arguments = "/C cd ./Resource/Anim/ & gifsicle.exe --delay=25 --loop XXXX_*.gif > " + QuotedAnimFileName() + " & del XXXX_*.gif";
                 cmd.StartInfo = cmd_info;
                 cmd.Start();
+                cmd.Dispose();
             }else {
                 Draw();
             }
@@ -319,6 +324,7 @@ namespace Vellebex.Maze
                     foreach (var tile in _Map.Source.Where(m => m.Enabled == false)) {
                         Image spriteImage = Image.FromFile("Resource/Image/NoEntry.png");
                         graphics.DrawImage(spriteImage, (int)(tile.X * 34.7 + 29.3), ((tile.Y - 1) * 36) + 62, 25F, 25F);
+                        spriteImage.Dispose();
 
                     }
 
@@ -327,6 +333,7 @@ namespace Vellebex.Maze
                         Image spriteImage = Image.FromFile("Resource/Image/pixta_27299570_S.png");
                         graphics.DrawImage(spriteImage, (int)
                             (tile.X * 34.7 + 26), (tile.Y - 1) * 36 + 59, 32F, 32F);
+                        spriteImage.Dispose();
                     }
 
                     //水
@@ -334,6 +341,7 @@ namespace Vellebex.Maze
                         Image spriteImage = Image.FromFile("Resource/Image/puddle.png");
                         graphics.DrawImage(spriteImage, (int)
                             (tile.X * 34.7 + 26), (tile.Y - 1) * 36 + 59, 32F, 32F);
+                        spriteImage.Dispose();
                     }
 
                     /************************************************
@@ -357,6 +365,7 @@ namespace Vellebex.Maze
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 25), (int)((record.Character.Y - 1) * 35.8 + 60));
+                                    spriteImage_path.Dispose();
 
                                 } else if (record.Character.Color == ColorOptions.Gray && record.Character.Trace == true) {
 
@@ -364,6 +373,7 @@ namespace Vellebex.Maze
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 25), (int)((record.Character.Y - 1) * 35.8 + 82));
+                                    spriteImage_path.Dispose();
 
                                 } else if (record.Character.Color == ColorOptions.Green && record.Character.Trace == true) {
 
@@ -371,6 +381,7 @@ namespace Vellebex.Maze
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 36), (int)((record.Character.Y - 1) * 35.8 + 71));
+                                    spriteImage_path.Dispose();
 
                                 } else if (record.Character.Color == ColorOptions.Red && record.Character.Trace == true) {
 
@@ -378,6 +389,7 @@ namespace Vellebex.Maze
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 48), (int)((record.Character.Y - 1) * 35.8 + 60));
+                                    spriteImage_path.Dispose();
 
                                 } else if (record.Character.Color == ColorOptions.Yellow && record.Character.Trace == true) {
 
@@ -385,6 +397,7 @@ namespace Vellebex.Maze
 
                                     graphics.DrawImage(spriteImage_path, (int)
                                         (record.Character.X * 34.8 + 48), (int)((record.Character.Y - 1) * 35.8 + 82));
+                                    spriteImage_path.Dispose();
                                 }
                             }
                         }
