@@ -20,7 +20,7 @@ namespace Vellebex.Maze
 			{
 				elapsedTicks = DateTime.Now.Ticks - now.Ticks;
 			}
-			while (elapsedTicks < 10000L*milisecond); 
+			while (elapsedTicks < TimeSpan.TicksPerMillisecond*milisecond); 
 		}
 
 		public static int WaitMilliSecond { get; set; }
