@@ -33,8 +33,8 @@ namespace Vellebex.Maze
             WindowState = FormWindowState.Normal; // WindowStateをNormalに
             StartPosition = FormStartPosition.Manual; // StartPositionをFormStartPosition.Manualに
             CenterToScreen();
-            int y_offset = 300;
-            Location = new Point(Location.X - y_offset, Location.Y);
+            int x_offset = 300;
+            Location = new Point(Location.X - x_offset, Location.Y);
 
             AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.ClientSize = new System.Drawing.Size(284, 261);
@@ -347,7 +347,7 @@ namespace Vellebex.Maze
                     /************************************************
                      * 転がった（ドット絵）
                      * **********************************************/
-                    foreach (var c in _Items.Select(c => c)) {
+                    foreach (var c in _Items) {
 
                         // Trail dots come from the recorder. They cover only X/Y changes of this
                         // piece on the current layer, in SEQ order, placed at the position held in
