@@ -66,8 +66,6 @@ namespace Vellebex.Maze
 			int x = 0;
 			int y = 0;
 			
-			cnt = 2;	
-			
 			switch(this.Direction)
 			{
 				case DirectionOptions.Right:
@@ -216,21 +214,20 @@ namespace Vellebex.Maze
 		/// </summary>
 		public int ReadData2()
 		{
-			int ret = 0;
 			foreach(var mapElement in this._Map.Find(mapElement =>mapElement.X == _X && mapElement.Y == _Y))
 			{
 				return mapElement.Data2;
 			}
 			
-			return ret;
+			return 0;
 		}
 		
 		/// <summary>
-		/// Adds the cell value named by content to the character member named by destiny. Returns 0
-		/// on success, 1 when no enabled cell is under the character, or the value itself when
-		/// destiny is "index".
+		/// Adds the cell value named by content to the character member named by destination.
+		/// Returns 0 on success, 1 when no enabled cell is under the character, or the value itself
+		/// when destination is "index".
 		/// </summary>
-		public int Get(string destiny,string content)
+		public int Get(string destination,string content)
 		{
 			int cnt = 1;
 			
@@ -240,7 +237,7 @@ namespace Vellebex.Maze
 				
 				if(mapElement.Enabled)
 				{
-					// "Stop" forces the amount to 1 regardless of destiny.
+					// "Stop" forces the amount to 1 regardless of destination.
 					if(content.Equals("Stop"))
 					{
 						data = 1;
@@ -259,55 +256,55 @@ namespace Vellebex.Maze
 						data = -mapElement.Puddle;
 					}
 						
-					if(destiny.Equals("Size"))
+					if(destination.Equals("Size"))
 					{
 						Size += data;
 					}
-					else if(destiny.Equals("Weight"))
+					else if(destination.Equals("Weight"))
 					{
 						Weight += data;
 					}
-					else if(destiny.Equals("Dummy1"))
+					else if(destination.Equals("Dummy1"))
 					{
 						Dummy1 += data;
 					}
-					else if(destiny.Equals("Dummy2"))
+					else if(destination.Equals("Dummy2"))
 					{
 						Dummy2 += data;
 					}
-					else if(destiny.Equals("Pocket1"))
+					else if(destination.Equals("Pocket1"))
 					{
 						Pocket1 += data;
 					}
-					else if(destiny.Equals("Pocket2"))
+					else if(destination.Equals("Pocket2"))
 					{
 						Pocket2 += data;
 					}
-					else if(destiny.Equals("Pocket3"))
+					else if(destination.Equals("Pocket3"))
 					{
 						Pocket3 += data;
 					}
-					else if(destiny.Equals("Pocket4"))
+					else if(destination.Equals("Pocket4"))
 					{
 						Pocket4 += data;
 					}
-					else if(destiny.Equals("Pocket5"))
+					else if(destination.Equals("Pocket5"))
 					{
 						Pocket5 += data;
 					}
-					else if(destiny.Equals("X"))
+					else if(destination.Equals("X"))
 					{
 						// After shifting X or Y, Move(0, true) re-checks the new cell and charges
 						// its puddle; the position itself does not change.
 						X += data;
 						Move(0, true);
 					}
-					else if(destiny.Equals("Y"))
+					else if(destination.Equals("Y"))
 					{
 						Y += data;
 						Move(0, true);
 					}
-					else if(destiny.Equals("index"))
+					else if(destination.Equals("index"))
 					{
 						return data;
 					}
