@@ -436,23 +436,23 @@ namespace Vellebex.Maze
 		/// </summary>
 		public void Turn(TurnOptions value)
 		{
-			int ins =  (int) this.Direction;
-			ins += (int)value;
-			if(ins == 360)
+			int angle =  (int) this.Direction;
+			angle += (int)value;
+			if(angle == 360)
 			{
-				ins = 0;
+				angle = 0;
 			}
-			else if(ins < 0)
+			else if(angle < 0)
 			{
-				ins += 360;
+				angle += 360;
 			}
-			else if(ins > 360)
+			else if(angle > 360)
 			{
-				ins -= 360;
+				angle -= 360;
 			}
 			// Enum.ToObject does not check that the sum names a defined member, so a turn value
 			// that is not a multiple of the direction spacing yields an undefined Direction.
-			this.Direction = (DirectionOptions) Enum.ToObject(typeof(DirectionOptions), ins);
+			this.Direction = (DirectionOptions) Enum.ToObject(typeof(DirectionOptions), angle);
 		}
 		
 		public event PropertyChangedEventHandler PropertyChanged;

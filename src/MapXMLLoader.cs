@@ -92,7 +92,7 @@ namespace Vellebex.Maze
             var document = XDocument.Load(this.FileName);
 
             IEnumerable<XElement> query = document.Descendants("Start");
-            query = query.OrderBy(cell => (string)cell.Element("Name"));
+            query = query.OrderBy(start => (string)start.Element("Name"));
 
             foreach (XElement element in query)
             {
@@ -156,7 +156,7 @@ namespace Vellebex.Maze
             var document = XDocument.Load(this.FileName);
 
             IEnumerable<XElement> query = document.Descendants("Finish");
-            query = query.OrderBy(cell => (string)cell.Element("Name"));
+            query = query.OrderBy(finish => (string)finish.Element("Name"));
 
             foreach (XElement element in query)
             {

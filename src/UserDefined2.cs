@@ -170,11 +170,11 @@ namespace Vellebex.Maze
                 // Single throws when a start point's name matches no piece or more than one, so
                 // every start point on the map needs exactly one piece passed to Execute with that
                 // name.
-                Character a = (from i in Items where i.Name == startPosition.Name select i).Single();
+                Character item = (from i in Items where i.Name == startPosition.Name select i).Single();
                 // These moves happen after recording is switched back on, so each coordinate set
                 // here produces a Record through the piece's handler.
-                a.X = startPosition.X;
-                a.Y = startPosition.Y;
+                item.X = startPosition.X;
+                item.Y = startPosition.Y;
             }
 
             // 設定
