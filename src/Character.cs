@@ -56,7 +56,7 @@ namespace Vellebex.Maze
 		public int Move(int n, bool last_step)
 		{
 			// Stays 2 unless some cell matches the target coordinates.
-			int cnt = 2;
+			int result = 2;
 
 			if(n<0)
 			{
@@ -108,7 +108,7 @@ namespace Vellebex.Maze
 					this.X = x;
 					this.Y = y;
 					
-					cnt = 0;
+					result = 0;
 				
 					if(n != 0)
 					{
@@ -124,17 +124,17 @@ namespace Vellebex.Maze
 				}
 				else 
 				{
-					cnt = 1;
+					result = 1;
 				}
 			}
 			
-			if(cnt == 1)
+			if(result == 1)
 			{
 				this.MakeSound = 1;
 				this.OnNotMoved(new NotMovedEventArgs(){Name = Name, X = x, Y = y});
 			}	
 			
-			return cnt;
+			return result;
 		}
 		
 		public int Right()
@@ -148,14 +148,14 @@ namespace Vellebex.Maze
 		/// </summary>
 		public int Right(int n)
 		{
-			int cnt = 0;
+			int result = 0;
 			Direction = DirectionOptions.Right;
 			
 			for(int i=1;i<=n;i++)
 			{	
-				cnt = Move(1,i == n);
+				result = Move(1,i == n);
 			}
-			return cnt;
+			return result;
 		}
 		
 		public int Up()
@@ -165,14 +165,14 @@ namespace Vellebex.Maze
 		
 		public int Up(int n)
 		{
-			int cnt = 0;
+			int result = 0;
 			Direction = DirectionOptions.Up;
 			
 			for(int i=1;i<=n;i++)
 			{
-				cnt = Move(1,i == n);
+				result = Move(1,i == n);
 			}
-			return cnt;
+			return result;
 		}
 		
 		public int Left()
@@ -182,14 +182,14 @@ namespace Vellebex.Maze
 		
 		public int Left(int n)
 		{
-			int cnt = 0;
+			int result = 0;
 			Direction = DirectionOptions.Left;
 			
 			for(int i=1;i<=n;i++)
 			{
-				cnt = Move(1,i == n);
+				result = Move(1,i == n);
 			}
-			return cnt;
+			return result;
 		}
 		
 		public int Down()
@@ -199,14 +199,14 @@ namespace Vellebex.Maze
 		
 		public int Down(int n)
 		{
-			int cnt = 0;
+			int result = 0;
 			Direction = DirectionOptions.Down;
 			
 			for(int i=1;i<=n;i++)
 			{
-				cnt = Move(1,i == n);
+				result = Move(1,i == n);
 			}
-			return cnt;
+			return result;
 		}
 		
 		/// <summary>
@@ -229,7 +229,7 @@ namespace Vellebex.Maze
 		/// </summary>
 		public int Get(string destination,string content)
 		{
-			int cnt = 1;
+			int result = 1;
 			
 			foreach(var mapElement in this._Map.Find(mapElement =>mapElement.X == _X && mapElement.Y == _Y))
 			{
@@ -309,10 +309,10 @@ namespace Vellebex.Maze
 						return data;
 					}
 					
-					cnt = 0;
+					result = 0;
 				}
 			}
-			return cnt;
+			return result;
 		}
 		
 		/// <summary>
@@ -326,7 +326,7 @@ namespace Vellebex.Maze
 				throw new ArgumentOutOfRangeException();
 			}
 			
-			int cnt = 1;
+			int result = 1;
 			
 			foreach(var mapElement in this._Map.Find(mapElement =>mapElement.X == _X && mapElement.Y == _Y))
 			{
@@ -337,17 +337,17 @@ namespace Vellebex.Maze
 						if(mapElement.Data2 < n)
 						{
 							Pocket2 += mapElement.Data2;
-							cnt = 2;
+							result = 2;
 						}
 						else
 						{
 							Pocket2 += n;
-							cnt = 0;
+							result = 0;
 						}
 					}
 				}
 			}
-			return cnt;
+			return result;
 		}
 		
 		/// <summary>
@@ -355,7 +355,7 @@ namespace Vellebex.Maze
 		/// </summary>
 		public int GetAutomatic()
 		{
-			int cnt = 1;
+			int result = 1;
 
 			foreach(var mapElement in this._Map.Find(mapElement =>mapElement.X == _X && mapElement.Y == _Y))
 			{
@@ -364,11 +364,11 @@ namespace Vellebex.Maze
 					if(mapElement.Data1 > 0)
 					{	
 						Pocket1 += mapElement.Data1;
-						cnt = 0;
+						result = 0;
 					}
 				}
 			}
-			return cnt;
+			return result;
 		}
 		
 		/// <summary>
@@ -428,7 +428,7 @@ namespace Vellebex.Maze
 		/// </summary>
 		public int GetA(int X,int Y)
 		{
-			int cnt = 1;
+			int result = 1;
 
 			foreach(var mapElement in this._Map.Find(mapElement =>mapElement.X == X && mapElement.Y == Y - 1))
 			{
@@ -438,11 +438,11 @@ namespace Vellebex.Maze
 					{	
 						Pocket1 += mapElement.Data1;
 						mapElement.Data1 = 0;
-						cnt = 0;
+						result = 0;
 					}
 				}
 			}
-			return cnt;
+			return result;
 		}
 		
 		/// <summary>
@@ -451,7 +451,7 @@ namespace Vellebex.Maze
 		/// </summary>
 		public int GetA(int n,int X,int Y)
 		{
-			int cnt = 1;
+			int result = 1;
 			
 			if(n < 1)
 			{
@@ -468,18 +468,18 @@ namespace Vellebex.Maze
 						{
 							Pocket1 += mapElement.Data1;
 							mapElement.Data1 -= mapElement.Data1;
-							cnt = 2;
+							result = 2;
 						}
 						else
 						{
 							Pocket1 += n;
 							mapElement.Data1 -= n;
-							cnt = 0;
+							result = 0;
 						}
 					}
 				}
 			}
-			return cnt;
+			return result;
 		}
 		
 		/// <summary>
