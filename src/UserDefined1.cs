@@ -77,14 +77,14 @@ namespace Vellebex.Maze
       // the command window and the log. SET steps stop the run through EndProgramNotSuccess when
       // Move(0, true) returns 1. Move steps stop with OutOfBounds when the move returns 2, and
       // otherwise call GetAutomatic.
-      int commanCount = 0;
+      int commandCount = 0;
       // While this stays false, none of the pause dialogs below appear. Setting it to true makes
       // the run wait for OK before every command.
       bool show_msg = false;
 
       // START Piece1
 
-      commanCount++;
+      commandCount++;
 
       Piece1.BeginProgram();
 
@@ -2477,12 +2477,12 @@ namespace Vellebex.Maze
                 int number = 0;
 
                 // Number
-                var vwk1 = values[0].Trim();
-                if (vwk1.Equals(""))
+                var number_text = values[0].Trim();
+                if (number_text.Equals(""))
                 { continue; }
                 else
                 {
-                  if (int.TryParse(vwk1, out number))
+                  if (int.TryParse(number_text, out number))
                   {
                     // Only slots 1 to 998 are accepted, which keeps slot 999 out of reach of the
                     // file. A later line with the same number overwrites an earlier one.
@@ -2495,112 +2495,112 @@ namespace Vellebex.Maze
                 }
 
                 // Pocket1
-                int poctet1 = 0;
-                var vwk2 = values[1].Trim();
+                int pocket1 = 0;
+                var pocket1_text = values[1].Trim();
 
                 // Pocket2
-                int poctet2 = 0;
-                var vwk3 = values[2].Trim();
+                int pocket2 = 0;
+                var pocket2_text = values[2].Trim();
 
                 // Pocket3
-                int poctet3 = 0;
-                var vwk4 = values[3].Trim();
+                int pocket3 = 0;
+                var pocket3_text = values[3].Trim();
 
                 // Pocket4
-                int poctet4 = 0;
-                var vwk5 = values[4].Trim();
+                int pocket4 = 0;
+                var pocket4_text = values[4].Trim();
 
                 // Pocket5
-                int poctet5 = 0;
-                var vwk6 = values[5].Trim();
+                int pocket5 = 0;
+                var pocket5_text = values[5].Trim();
 
                 // Color
                 ColorOptions paint_color = ColorOptions.Blue;
-                var vwk7 = values[6].Trim().ToLower();
+                var color_text = values[6].Trim().ToLower();
 
                 // Shape
                 ShapeOptions paint_shape = ShapeOptions.Dice;
-                var vwk8 = values[7].Trim().ToLower();
+                var shape_text = values[7].Trim().ToLower();
 
                 // Size
                 int paint_size = 0;
-                var vwk9 = values[8].Trim();
+                var size_text = values[8].Trim();
 
                 // Sound
                 char paint_sound = 'J';
-                var vwk10 = values[9].Trim().ToLower();
+                var sound_text = values[9].Trim().ToLower();
 
                 // Trace
                 bool paint_trace = false;
-                var vwk11 = values[10].Trim().ToLower();
+                var trace_text = values[10].Trim().ToLower();
 
                 // Pocket1
-                if (int.TryParse(vwk2, out poctet1))
+                if (int.TryParse(pocket1_text, out pocket1))
                 {
                 }
                 else
                 {
-                  poctet1 = 0;
+                  pocket1 = 0;
                 }
 
                 // Pocket2
-                if (int.TryParse(vwk3, out poctet2))
+                if (int.TryParse(pocket2_text, out pocket2))
                 {
                 }
                 else
                 {
-                  poctet2 = 0;
+                  pocket2 = 0;
                 }
 
                 // Pocket3
-                if (int.TryParse(vwk4, out poctet3))
+                if (int.TryParse(pocket3_text, out pocket3))
                 {
                 }
                 else
                 {
-                  poctet3 = 0;
+                  pocket3 = 0;
                 }
 
                 // Pocket4
-                if (int.TryParse(vwk5, out poctet4))
+                if (int.TryParse(pocket4_text, out pocket4))
                 {
                 }
                 else
                 {
-                  poctet4 = 0;
+                  pocket4 = 0;
                 }
 
                 // Pocket5
-                if (int.TryParse(vwk6, out poctet5))
+                if (int.TryParse(pocket5_text, out pocket5))
                 {
                 }
                 else
                 {
-                  poctet5 = 0;
+                  pocket5 = 0;
                 }
 
                 // Color
-                if (vwk7.Equals("black"))
+                if (color_text.Equals("black"))
                 {
                   paint_color = ColorOptions.Black; ;
                 }
-                else if (vwk7.Equals("gray"))
+                else if (color_text.Equals("gray"))
                 {
                   paint_color = ColorOptions.Gray; ;
                 }
-                else if (vwk7.Equals("blue"))
+                else if (color_text.Equals("blue"))
                 {
                   paint_color = ColorOptions.Blue; ;
                 }
-                else if (vwk7.Equals("green"))
+                else if (color_text.Equals("green"))
                 {
                   paint_color = ColorOptions.Green; ;
                 }
-                else if (vwk7.Equals("yellow"))
+                else if (color_text.Equals("yellow"))
                 {
                   paint_color = ColorOptions.Yellow; ;
                 }
-                else if (vwk7.Equals("red"))
+                else if (color_text.Equals("red"))
                 {
                   paint_color = ColorOptions.Red; ;
                 }
@@ -2610,19 +2610,19 @@ namespace Vellebex.Maze
                 }
 
                 // Shape
-                if (vwk8.Equals("dice"))
+                if (shape_text.Equals("dice"))
                 {
                   paint_shape = ShapeOptions.Dice; ;
                 }
-                else if (vwk8.Equals("ball"))
+                else if (shape_text.Equals("ball"))
                 {
                   paint_shape = ShapeOptions.Ball; ;
                 }
-                else if (vwk8.Equals("character"))
+                else if (shape_text.Equals("character"))
                 {
                   paint_shape = ShapeOptions.Character; ;
                 }
-                else if (vwk8.Equals("beverage"))
+                else if (shape_text.Equals("beverage"))
                 {
                   paint_shape = ShapeOptions.Beverage; ;
                 }
@@ -2633,7 +2633,7 @@ namespace Vellebex.Maze
 
                 // Size
                 int size_value;
-                if (int.TryParse(vwk9, out size_value))
+                if (int.TryParse(size_text, out size_value))
                 {
                   paint_size = size_value;
                 }
@@ -2643,31 +2643,31 @@ namespace Vellebex.Maze
                 }
 
                 // Sound
-                if (vwk10.Equals("a"))
+                if (sound_text.Equals("a"))
                 {
                   paint_sound = 'A';
                 }
-                else if (vwk10.Equals("b"))
+                else if (sound_text.Equals("b"))
                 {
                   paint_sound = 'B';
                 }
-                else if (vwk10.Equals("c"))
+                else if (sound_text.Equals("c"))
                 {
                   paint_sound = 'C';
                 }
-                else if (vwk10.Equals("d"))
+                else if (sound_text.Equals("d"))
                 {
                   paint_sound = 'D';
                 }
-                else if (vwk10.Equals("e"))
+                else if (sound_text.Equals("e"))
                 {
                   paint_sound = 'E';
                 }
-                else if (vwk10.Equals("f"))
+                else if (sound_text.Equals("f"))
                 {
                   paint_sound = 'F';
                 }
-                else if (vwk10.Equals("g"))
+                else if (sound_text.Equals("g"))
                 {
                   paint_sound = 'G';
                 }
@@ -2677,11 +2677,11 @@ namespace Vellebex.Maze
                 }
 
                 // Trace
-                if (vwk11.Equals("true"))
+                if (trace_text.Equals("true"))
                 {
                   paint_trace = true;
                 }
-                else if (vwk11.Equals("false"))
+                else if (trace_text.Equals("false"))
                 {
                   paint_trace = false;
                 }
@@ -2690,11 +2690,11 @@ namespace Vellebex.Maze
                   paint_trace = false;
                 }
 
-                Piece[number].Pocket1 = poctet1;
-                Piece[number].Pocket2 = poctet2;
-                Piece[number].Pocket3 = poctet3;
-                Piece[number].Pocket4 = poctet4;
-                Piece[number].Pocket5 = poctet5;
+                Piece[number].Pocket1 = pocket1;
+                Piece[number].Pocket2 = pocket2;
+                Piece[number].Pocket3 = pocket3;
+                Piece[number].Pocket4 = pocket4;
+                Piece[number].Pocket5 = pocket5;
                 Piece[number].Color = paint_color;
                 Piece[number].Shape = paint_shape;
                 Piece[number].Size = paint_size;
