@@ -8,9 +8,9 @@ namespace Vellebex.Maze
 		/// Busy-waits, keeping the CPU and the calling thread busy; accepts only 1 to 1000 ms. One
 		/// millisecond is 10000 ticks, so 500 ms waits 5,000,000 ticks.
 		/// </summary>
-		public static void Wait(int milisecond)
+		public static void Wait(int millisecond)
 		{
-			if(milisecond <= 0 || milisecond > 1000)
+			if(millisecond <= 0 || millisecond > 1000)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
@@ -20,7 +20,7 @@ namespace Vellebex.Maze
 			{
 				elapsedTicks = DateTime.Now.Ticks - now.Ticks;
 			}
-			while (elapsedTicks < TimeSpan.TicksPerMillisecond*milisecond); 
+			while (elapsedTicks < TimeSpan.TicksPerMillisecond*millisecond); 
 		}
 
 		public static int WaitMilliSecond { get; set; }

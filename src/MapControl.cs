@@ -21,7 +21,7 @@ namespace Vellebex.Maze
 			this._MapXMLLoader = new MapXMLLoader();
 			this._MapXMLLoader.FileName = fileName;
 			this._MapElements = new List<MapElement>();
-			// Set last, once the loader and list exist, because the setter calls Reflesh.
+			// Set last, once the loader and list exist, because the setter calls Refresh.
 			this.FileName = fileName;
 		}
 		
@@ -42,7 +42,7 @@ namespace Vellebex.Maze
 
 					// Changing the file reloads every cell, replacing all cell state and
 					// positions.
-					this.Reflesh();
+					this.Refresh();
 				}
 			}
 		}
@@ -64,7 +64,7 @@ namespace Vellebex.Maze
 			}
 		}
 		
-		public void Reflesh()
+		public void Refresh()
 		{
 			this._MapElements.Clear();
 			// Replaces the list, so any reference to the old Source list now points at an emptied,

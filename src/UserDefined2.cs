@@ -42,7 +42,7 @@ namespace Vellebex.Maze
 
         private void Initialize()
         {
-            Map.Reflesh();
+            Map.Refresh();
             Items = new List<Character>();
 
             // ビューワ初期化
